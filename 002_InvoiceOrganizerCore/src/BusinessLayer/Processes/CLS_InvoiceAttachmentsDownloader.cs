@@ -1,11 +1,6 @@
-using MinetraLib.BusinessLayer;
-using MinetraLib.CommonLayer;
 using MinetraLib.Utils;
-using eFacturasCore.BusinessLayer;
 using InvoiceOrganizerCore.EntityObjects;
-using NASA.EVRERA;
-using NASA.EVRERA.BackgroundTask;
-using NASA.EVRERA.EntityObjects;
+using NASA.PROCNASA.BackgroundTask;
 using SharpCompress.Archives;
 using System;
 using System.Collections.Generic;

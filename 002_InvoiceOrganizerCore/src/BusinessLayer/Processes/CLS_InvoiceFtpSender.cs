@@ -1,12 +1,10 @@
-using MinetraData;
-using InvoiceOrganizerCore.DataAccessLayer;
 using InvoiceOrganizerCore.EntityObjects;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using NASA.EVRERA.BackgroundTask;
+using NASA.PROCNASA.BackgroundTask;
 
 namespace InvoiceOrganizerCore.BusinessLayer.Processes
 {
