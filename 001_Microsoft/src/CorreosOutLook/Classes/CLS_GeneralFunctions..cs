@@ -46,8 +46,8 @@ namespace CorreosOutLook.Classes
 
                     //OrganizerConfig
                     cfg.OrganizerConfig = new CLS_OrganizerConfig_Info();
-                    cfg.OrganizerConfig.OrganizeType = CLS_OrganizerConfig_Info.eOrganizeType.ByRFC;
-                    cfg.OrganizerConfig.OutputDirectory = (rowConfig.IsOrganizedDirectoryNull()) ? string.Empty : rowConfig.OrganizedDirectory;
+                    cfg.OrganizerConfig.OrganizeType = CLS_OrganizerConfig_Info.eOrganizeType.Receiver;
+                    cfg.OrganizerConfig.OutputDirectory = (rowConfig.IsOutputDirectoryNull()) ? string.Empty : rowConfig.OutputDirectory;
                     cfg.OrganizerConfig.InputDirectory = new List<string>();
                     if (cfg.DownloaderConfig.Emails != null)
                     {

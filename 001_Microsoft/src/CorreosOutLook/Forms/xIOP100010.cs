@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using LORVAVEX.PROCNASA.Controls;
-using LORVAVEX.PROCNASA.BackgroundTask;
+using NASA.PROCNASA.BackgroundTask;
 using CorreosOutLook.Classes;
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
@@ -173,7 +173,7 @@ namespace CorreosOutLook.Forms
                     // file.
                     if (!Processing)
                     {
-                        using (var frm = new xIOC100110(){ ds = this.ds }) frm.ShowDialog();
+                        using (var frm = new xIOC100010(){ ds = this.ds }) frm.ShowDialog();
                         LoadConfig();
                     }
                     else
@@ -296,7 +296,7 @@ namespace CorreosOutLook.Forms
             {
                 var ds = new dsConfiguration();
                 ds.WriteXml(Properties.Resources.ConfigFileName);
-                using (var frm = new xIOC100110() { ds = ds }) frm.ShowDialog();
+                using (var frm = new xIOC100010() { ds = ds }) frm.ShowDialog();
             }
             this.ds = new dsConfiguration();
             this.ds.ReadXml(Properties.Resources.ConfigFileName);
