@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using InvoiceOrganizerCore.BusinessLayer;
+using InvoiceOrganizerCore.BusinessLayer.Processes;
+using InvoiceOrganizerCore.EntityObjects;
+using NASA.PROCNASA.BackgroundTask;
+using Xunit;
+
+namespace CorreosOutLook.Tests
+{
+    /// <summary>
+    /// FTP send against a local pyftpdlib server started for each test.
+    /// </summary>
+    public class FtpSenderTests : IDisposable
+    {
+        readonly string remote = TestDatabase.NewFolder(), local = Path.Combine(TestDatabase.NewFolder(), "EMP1", "FTP");
+        readonly int port;
+        readonly Process server;
+
+        public FtpSenderTests()
+        {
+            TestDatabase.Create();
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d \"{1}\" -u user -P pass", port, remote))
+                { UseShellExecute = false, RedirectStandardError = true });
+            server.BeginErrorReadLine();
+            for (int i = 0; i < 50; i++)
+                try { new TcpClient("127.0.0.1", port).Close(); break; } catch { Thread.Sleep(100); }
+            Directory.CreateDirectory(local);
+            File.WriteAllText(Path.Combine(local, "f.xml"), TestDatabase.Cfdi("4.0", "AAA010101AAA", "EMP1", "U-FTP"));
+            File.WriteAllText(Path.Combine(local, "f.pdf"), "pdf");
+            new CLS_IOBitacora_BAL().Save(new CLS_IOBitacora_Info { UUID = "U-FTP" });
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit();
+        }
+
+        List<string> Send(string password)
+        {
+            var messages = new List<string>();
+            var callback = new CLS_BackgroundCallBack();
+            callback.GralCallBack += (s, e) => { if (e.Response.StepCustom == "MESSAGE") messages.Add(e.Response.StrValue); };
+            CLS_InvoiceFtpSender.SendFiles(callback, new CLS_FtpConfig_Info
+            {
+                Enabled = true, SendXml = true, SendPdf = true, RemoveFilesAfterSend = true,
+                Connection = new CLS_FtpConnection_Info { HostName = "127.0.0.1", Port = port, UserName = "user", Password = password },
+                Folders = new List<CLS_FptFolder_Info> { new CLS_FptFolder_Info { FolderKey = "OTRA", FolderName = "Otra" }, new CLS_FptFolder_Info { FolderKey = "DEFAULT", FolderName = "Facturas" } }
+            }, new List<string> { local });
+            return messages;
+        }
+
+        [Fact]
+        public void SendFilesUploadsIntoTheDefaultFolderMarksTheBookAndRemovesTheFiles()
+        {
+            Send("pass");
+
+            Assert.Equal(TestDatabase.Cfdi("4.0", "AAA010101AAA", "EMP1", "U-FTP"), File.ReadAllText(Path.Combine(remote, "Facturas", "f.xml")));
+            Assert.True(File.Exists(Path.Combine(remote, "Facturas", "f.pdf")));
+            Assert.Empty(Directory.GetFiles(local));
+            CLS_IOBitacora_Info row = new CLS_IOBitacora_BAL().GetEntityObject("U-FTP");
+            Assert.True(row.FtpXmlEnviado && row.FtpPdfEnviado);
+        }
+
+        [Fact]
+        public void NameClashOnTheServerAddsASuffix()
+        {
+            Directory.CreateDirectory(Path.Combine(remote, "Facturas"));
+            File.WriteAllText(Path.Combine(remote, "Facturas", "f.pdf"), "otro");
+            File.WriteAllText(Path.Combine(remote, "Facturas", "f(1).pdf"), "otro");
+
+            Send("pass");
+
+            Assert.Equal("pdf", File.ReadAllText(Path.Combine(remote, "Facturas", "f(2).pdf")));
+            Assert.Equal("otro", File.ReadAllText(Path.Combine(remote, "Facturas", "f.pdf")));
+        }
+
+        [Fact]
+        public void WrongPasswordReportsTheErrorAndKeepsTheFiles()
+        {
+            List<string> messages = Send("mala");
+
+            Assert.StartsWith("Error de FTP: ", messages[0]);
+            Assert.Equal(2, Directory.GetFiles(local).Length);
+            Assert.False(new CLS_IOBitacora_BAL().GetEntityObject("U-FTP").FtpXmlEnviado);
+        }
+    }
+}
