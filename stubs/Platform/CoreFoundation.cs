@@ -99,6 +99,12 @@ namespace NASA.CONSOFT.CoreFoundation.eBook.BusinessLayer
             {
                 int count = 0;
                 string cs = NASA.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
+                byte[] icon;
+                using (var png = new System.IO.MemoryStream())
+                {
+                    GetAssemblyIcon().Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                    icon = png.ToArray();
+                }
                 using (var cn = CLS_MAESTRA.Open(cs))
                 {
                     foreach (CLS_BookStructure book in GetDefaultBookStruct())
@@ -120,8 +126,8 @@ namespace NASA.CONSOFT.CoreFoundation.eBook.BusinessLayer
                         foreach (CLS_Template_Fields field in book.Template.Fields.Where(x => !existing.Contains(x.FieldName)))
                             CLS_MAESTRA.Run(cn, string.Format("ALTER TABLE [{0}] ADD COLUMN [{1}] {2}", table, field.FieldName, SqlType(field)));
 
-                        CLS_MAESTRA.Run(cn, "INSERT OR REPLACE INTO eBookMaestra (BookName, AssemblyName, Description, HeaderTable, TemplateVersion, Status) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
-                            book.Book.Name, book.AssemblyName, book.Book.Description, table, book.Template.Version, (int)book.Book.Status);
+                        CLS_MAESTRA.Run(cn, "INSERT OR REPLACE INTO eBookMaestra (BookName, AssemblyName, Description, HeaderTable, TemplateVersion, Status, AssemblyDescription, AssemblyIcon) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
+                            book.Book.Name, book.AssemblyName, book.Book.Description, table, book.Template.Version, (int)book.Book.Status, GetAssemblyDescription(), icon);
 
                         progress["Estado"] = "Correcto";
                         count++;
@@ -182,7 +188,7 @@ namespace NASA.CONSOFT.CoreFoundation.Common.DataLayer
         {
             var cn = new SqliteConnection(ConnectionString);
             cn.Open();
-            Run(cn, "CREATE TABLE IF NOT EXISTS eBookMaestra (BookName NVARCHAR(100) PRIMARY KEY, AssemblyName NVARCHAR(200), Description NVARCHAR(500), HeaderTable NVARCHAR(100), TemplateVersion NVARCHAR(20), Status INTEGER)");
+            Run(cn, "CREATE TABLE IF NOT EXISTS eBookMaestra (BookName NVARCHAR(100) PRIMARY KEY, AssemblyName NVARCHAR(200), Description NVARCHAR(500), HeaderTable NVARCHAR(100), TemplateVersion NVARCHAR(20), Status INTEGER, AssemblyDescription NVARCHAR(500), AssemblyIcon BLOB)");
             return cn;
         }
 
