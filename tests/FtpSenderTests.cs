@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using InvoiceOrganizerCore.BusinessLayer;
 using InvoiceOrganizerCore.BusinessLayer.Processes;
 using InvoiceOrganizerCore.EntityObjects;
@@ -25,15 +22,7 @@ namespace CorreosOutLook.Tests
         public FtpSenderTests()
         {
             TestDatabase.Create();
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d \"{1}\" -u user -P pass", port, remote))
-                { UseShellExecute = false, RedirectStandardError = true });
-            server.BeginErrorReadLine();
-            for (int i = 0; i < 50; i++)
-                try { new TcpClient("127.0.0.1", port).Close(); break; } catch { Thread.Sleep(100); }
+            server = TestDatabase.StartFtpServer(remote, port = TestDatabase.FreePort());
             Directory.CreateDirectory(local);
             File.WriteAllText(Path.Combine(local, "f.xml"), TestDatabase.Cfdi("4.0", "AAA010101AAA", "EMP1", "U-FTP"));
             File.WriteAllText(Path.Combine(local, "f.pdf"), "pdf");

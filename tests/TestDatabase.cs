@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using InvoiceOrganizerCore.BusinessLayer;
 using NASA.PROCNASA;
 using Xunit;
@@ -31,6 +35,40 @@ namespace CorreosOutLook.Tests
                 "<cfdi:Emisor Rfc=\"{2}\" Nombre=\"EMISOR {2}\"/><cfdi:Receptor Rfc=\"{3}\" Nombre=\"RECEPTOR {3}\"/>" +
                 "<cfdi:Complemento><tfd:TimbreFiscalDigital Version=\"1.1\" UUID=\"{4}\" FechaTimbrado=\"2026-01-02T10:05:00\"/></cfdi:Complemento></cfdi:Comprobante>",
                 version[0], version, issuer, receiver, uuid, type);
+        }
+
+        /// <summary>
+        /// A ValidaNet folder holding the stand-in console, pointed at the current system database.
+        /// </summary>
+        public static string ValidaNetFolder()
+        {
+            string folder = NewFolder();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ValidaNET.exe"), Path.Combine(folder, "ValidaNET.exe"));
+            File.WriteAllText(Path.Combine(folder, "ValidaNET.exe.config"),
+                "<configuration><appSettings><add key=\"SystemConnectionString\" value=\"" + GLOBAL.CONFIG.SystemConnectionString + "\"/></appSettings></configuration>");
+            return folder;
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Debian's pyftpdlib on 127.0.0.1 serving Root to user/pass; the caller kills it.
+        /// </summary>
+        public static Process StartFtpServer(string Root, int Port)
+        {
+            Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d \"{1}\" -u user -P pass", Port, Root))
+                { UseShellExecute = false, RedirectStandardError = true });
+            server.BeginErrorReadLine();
+            for (int i = 0; i < 50; i++)
+                try { new TcpClient("127.0.0.1", Port).Close(); break; } catch { Thread.Sleep(100); }
+            return server;
         }
 
         public static string Create(bool withBook = true)

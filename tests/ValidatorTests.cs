@@ -22,10 +22,7 @@ namespace CorreosOutLook.Tests
             string system = TestDatabase.Create();
             GLOBAL.gUsuario.Login = "ADMIN";
             GLOBAL.gUsuario.Password = "secreto";
-            validaNet = TestDatabase.NewFolder();
-            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ValidaNET.exe"), Path.Combine(validaNet, "ValidaNET.exe"));
-            File.WriteAllText(Path.Combine(validaNet, "ValidaNET.exe.config"),
-                "<configuration><appSettings><add key=\"SystemConnectionString\" value=\"" + system + "\"/></appSettings></configuration>");
+            validaNet = TestDatabase.ValidaNetFolder();
             project1 = "Data Source=" + Path.Combine(validaNet, "p1.db");
             project2 = "Data Source=" + Path.Combine(validaNet, "p2.db");
             SqlHelper.ExecuteNonQuery(string.Format("CREATE TABLE dbProyectos (IdProyecto INTEGER, ConnectionString TEXT); INSERT INTO dbProyectos VALUES (1, '{0}'); INSERT INTO dbProyectos VALUES (2, '{1}')", project1, project2), system);
