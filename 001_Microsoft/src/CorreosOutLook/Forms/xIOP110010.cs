@@ -11,12 +11,13 @@ using InvoiceOrganizerCore.EntityObjects;
 namespace CorreosOutLook.Forms
 {
     /// <summary>
-    /// Descarga de los adjuntos de Outlook con la configuración guardada.
+    /// Descarga de los adjuntos de Outlook con la configuración guardada. xIOP120010 (organizador)
+    /// usa la misma ventana con su propio proceso.
     /// </summary>
     public class xIOP110010 : LORVAVEX.MINETRA.WinForms.eBookGeneralRibbonForm
     {
-        CLS_BackgroundCallBack Callback;
-        List<CLS_IOConfig_Info> Configs;
+        protected CLS_BackgroundCallBack Callback;
+        protected List<CLS_IOConfig_Info> Configs;
         int ConfigIndex = 1;
 
         /// <summary>
@@ -47,10 +48,10 @@ namespace CorreosOutLook.Forms
             {
                 if (LoadConfig())
                 {
-                    var outlookObjects = CLS_InvoiceAttachmentsDownloader.PrepareToDownloadAttachments();
+                    Thread process = CreateProcess();
                     StartbarButtonItem.Enabled = false;
                     InfolistView.Items.Clear();
-                    Callback.RunMethod(new Thread(() => CLS_InvoiceAttachmentsDownloader.Download(Callback, outlookObjects, Configs)));
+                    Callback.RunMethod(process);
                     return;
                 }
             }
@@ -62,6 +63,21 @@ namespace CorreosOutLook.Forms
             if (IsAutomatic) Close();
         }
 
+        /// <summary>
+        /// Hilo del proceso de la ventana: la descarga de adjuntos.
+        /// </summary>
+        protected virtual Thread CreateProcess()
+        {
+            var outlookObjects = CLS_InvoiceAttachmentsDownloader.PrepareToDownloadAttachments();
+            return new Thread(() => CLS_InvoiceAttachmentsDownloader.Download(Callback, outlookObjects, Configs));
+        }
+
+        /// <summary>
+        /// Icono de las líneas del proceso y texto de su avance.
+        /// </summary>
+        protected virtual int StepIcon => 0;
+        protected virtual string StepText => "Descargando";
+
         void Callback_GralCallBack(object sender, CLS_BackgroundResponse e)
         {
             switch (e.Response.StepCustom)
@@ -69,7 +85,7 @@ namespace CorreosOutLook.Forms
                 case "MESSAGE":
                     // Las líneas de detalle empiezan con espacio y van sin icono.
                     if (e.Response.StrValue.StartsWith(" ")) InfolistView.Items.Add(e.Response.StrValue);
-                    else InfolistView.Items.Add(e.Response.StrValue, 0);
+                    else InfolistView.Items.Add(e.Response.StrValue, StepIcon);
                     InfolistView.EnsureVisible(InfolistView.Items.Count - 1);
                     break;
                 case "CONFIGINDEX":
@@ -81,7 +97,7 @@ namespace CorreosOutLook.Forms
                     if (e.Response.IntValue < 0) InfosimpleLabelItem.Text = string.Format(format, e.Response.MssgGral);
                     else
                     {
-                        InfosimpleLabelItem.Text = string.Format(format, "Descargando");
+                        InfosimpleLabelItem.Text = string.Format(format, StepText);
                         IOprogressBarControl.EditValue = e.Response.IntValue;
                     }
                     break;
@@ -103,7 +119,7 @@ namespace CorreosOutLook.Forms
         }
 
         /// <summary>
-        /// Lee la configuración guardada; sin archivo no hay nada que descargar.
+        /// Lee la configuración guardada; sin archivo no hay nada que procesar.
         /// </summary>
         bool LoadConfig()
         {
