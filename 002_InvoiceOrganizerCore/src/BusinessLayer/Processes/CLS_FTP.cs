@@ -69,7 +69,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     TransferOperationResult transferResult = session.PutFiles(FilePath, FolderName + Name_File, false, transferOptions);
                     transferResult.Check();
                     // The returned value is the full path of the transferred local file, or
-                    // "<NotSent>" if the remote file is not found afterwards.
+                    // "<NOTSENT>" if the remote file is not found afterwards.
                     if (session.FileExists(FolderName + Name_File))
                     {
                         foreach (TransferEventArgs transfer in transferResult.Transfers)
@@ -79,7 +79,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     }
                     else
                     {
-                        EnvioXML = "<NotSent>";
+                        EnvioXML = "<NOTSENT>";
                     }
                 }
                 else
@@ -131,7 +131,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         }
                         else
                         {
-                            EnvioXML = "<NotSent>";
+                            EnvioXML = "<NOTSENT>";
                         }
                     }
                 }
