@@ -17,10 +17,7 @@ namespace CorreosOutLook.Tests
     {
         const String Prov = "prov@a.mx", Acc = "compras@empresa.mx";
 
-        static byte[] Cfdi(String uuid) => Encoding.UTF8.GetBytes(
-            "<cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/4\" xmlns:tfd=\"http://www.sat.gob.mx/TimbreFiscalDigital\" Version=\"4.0\" Total=\"116.00\" TipoDeComprobante=\"I\">" +
-            "<cfdi:Emisor Rfc=\"AAA010101AAA\" Nombre=\"PROVEEDOR\"/><cfdi:Receptor Rfc=\"BBB010101BBB\" Nombre=\"EMPRESA\"/>" +
-            $"<cfdi:Complemento><tfd:TimbreFiscalDigital Version=\"1.1\" UUID=\"{uuid}\"/></cfdi:Complemento></cfdi:Comprobante>");
+        static byte[] Cfdi(String uuid) => Encoding.UTF8.GetBytes(TestDatabase.Cfdi("4.0", "AAA010101AAA", "BBB010101BBB", uuid));
 
         // Correo con adjuntos: pares nombre/bytes, o un MimeMessage como correo adjunto
         static MimeMessage Msg(String from, String subject, params object[] att)

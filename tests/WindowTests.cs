@@ -11,9 +11,7 @@ namespace CorreosOutLook.Tests
     public class WindowTests
     {
         const String Acc = "compras@empresa.mx", Rfc = "BBB010101BBB";
-        static readonly byte[] Cfdi = Encoding.UTF8.GetBytes(
-            "<cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/4\" xmlns:tfd=\"http://www.sat.gob.mx/TimbreFiscalDigital\" Version=\"4.0\" Total=\"1\" TipoDeComprobante=\"I\">" +
-            $"<cfdi:Emisor Rfc=\"AAA010101AAA\"/><cfdi:Receptor Rfc=\"{Rfc}\"/><cfdi:Complemento><tfd:TimbreFiscalDigital UUID=\"U1\"/></cfdi:Complemento></cfdi:Comprobante>");
+        static readonly byte[] Cfdi = Encoding.UTF8.GetBytes(TestDatabase.Cfdi("4.0", "AAA010101AAA", Rfc, "U1"));
 
         String tmp, down, output;
 
