@@ -109,5 +109,22 @@ namespace CorreosOutLook.Tests
             }
             Assert.False(File.Exists(Properties.Resources.ConfigFileName));
         }
+
+        [Fact]
+        public void CancelarElDialogoDeCarpetaConservaElDirectorio()
+        {
+            Environment.CurrentDirectory = TestDatabase.NewFolder();
+            using (var frm = new xIOC100010 { ds = new dsConfiguration() })
+            {
+                frm.Show();
+                foreach (String editor in new[] { "InputDirectorybuttonEdit", "DefaDirValidaNetbuttonEdit", "buttonEditWinrar" })
+                    using (new Modales { Dialogo = f => f.Close() })
+                    {
+                        Fill(frm, editor, "/datos");
+                        Find(frm, editor).Controls.OfType<Button>().Single().PerformClick();
+                        Assert.Equal("/datos", Find(frm, editor).Text);
+                    }
+            }
+        }
     }
 }

@@ -166,7 +166,7 @@ namespace CorreosOutLook
         /// </summary>
         private void InputDirectorybuttonEdit_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
-            folderBrowserDialog1.ShowDialog();
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK) return;
             var btn = (ButtonEdit)sender;
             // The path only goes into the editor text here. It reaches the dataset when the
             // binding commits, for example in EndCurrentEdit.
@@ -225,7 +225,7 @@ namespace CorreosOutLook
 
         private void DefaDirValidaNetbuttonEdit_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
-            folderBrowserDialog1.ShowDialog();
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK) return;
             var btn = (ButtonEdit)sender;
             btn.Text = folderBrowserDialog1.SelectedPath;
         }
@@ -259,7 +259,7 @@ namespace CorreosOutLook
 
         private void buttonEditWinrar_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
-            folderBrowserDialog1.ShowDialog();
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK) return;
             var btn = (ButtonEdit)sender;
             btn.Text = folderBrowserDialog1.SelectedPath;
         }
