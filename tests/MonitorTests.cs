@@ -147,6 +147,13 @@ namespace CorreosOutLook.Tests
                 CLS_IOBitacora_Info row = new CLS_IOBitacora_BAL().GetEntityObject("U-MON");
                 Assert.True(row.Organizado && row.Validado && row.FtpXmlEnviado && row.FtpPdfEnviado);
                 Assert.Single(sink.Mails);
+                // Each following day arms the mail again, and it goes out every day
+                for (int day = 2; day <= 4; day++)
+                {
+                    typeof(xIOP100010).GetField("SendStatusMail", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, true);
+                    typeof(xIOP100010).GetMethod("SendMail", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                }
+                Assert.Equal(4, sink.Mails.Count);
                 var lines = (ListView)Field("InfolistView");
                 Assert.Contains(lines.Items.Cast<ListViewItem>(), i => i.Text == "Enviando archivos por FTP:" && i.ImageIndex == 3);
             }

@@ -417,13 +417,14 @@ namespace CorreosOutLook.Forms
                     if (DateTime.Now.TimeOfDay >= timeofday)
                     {
 
-                        // At most AttempsToSendStatusMail tries are made. After that, the mail is
-                        // given up for the day and the counter goes back to 0.
+                        // At most AttempsToSendStatusMail tries are made. After a success, or
+                        // when the mail is given up for the day, the counter goes back to 0.
                         if (CurrentAttempToSendStatusMail < AttempsToSendStatusMail)
                         {
                             CurrentAttempToSendStatusMail++;
                             if (InvoiceOrganizerCore.BusinessLayer.Processes.CLS_GeneralFunctions.SendStatusMail(EmailConfig))
                             {
+                                CurrentAttempToSendStatusMail = 0;
                                 SendStatusMail = false;
                             }
                         }
@@ -436,7 +437,10 @@ namespace CorreosOutLook.Forms
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                InvoiceOrganizerCore.BusinessLayer.Processes.CLS_GeneralFunctions.AppendToLogFile(string.Format("SendMail: {0}", ex.Message), "Error");
+            }
         }
 
         /// <summary>
