@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using InvoiceOrganizerCore.BusinessLayer;
 using InvoiceOrganizerCore.BusinessLayer.Processes;
 using InvoiceOrganizerCore.EntityObjects;
@@ -16,8 +17,8 @@ namespace CorreosOutLook.Tests
     public class FtpSenderTests : IDisposable
     {
         readonly string remote = TestDatabase.NewFolder(), local = Path.Combine(TestDatabase.NewFolder(), "EMP1", "FTP");
-        readonly int port;
-        readonly Process server;
+        int port;
+        Process server;
 
         public FtpSenderTests()
         {
@@ -82,6 +83,30 @@ namespace CorreosOutLook.Tests
             Assert.StartsWith("Error de FTP: ", messages[0]);
             Assert.Equal(2, Directory.GetFiles(local).Length);
             Assert.False(new CLS_IOBitacora_BAL().GetEntityObject("U-FTP").FtpXmlEnviado);
+        }
+
+        [Fact]
+        public void ClashFromAnotherLocalNameAndFailedUploadsLeaveNoLocalCopy()
+        {
+            Directory.CreateDirectory(Path.Combine(remote, "Facturas"));
+            File.WriteAllText(Path.Combine(remote, "Facturas", "remota.xml"), "otro");
+            // The library's CLS_FTP and the module's, each sending a local file under another remote name
+            var lib = new CLS_FTP { folderName = "/Facturas/", filePath = Path.Combine(local, "f.xml"), name_file = "remota.xml" };
+            var mod = new CorreosOutLook.CLS_FTP { folderName = "/Facturas/", filePath = Path.Combine(local, "f.pdf"), name_file = "remota.xml" };
+            Func<bool, string>[] uploads = { tls => lib.ConnectFTP(tls, "127.0.0.1", "user", "pass", port, ""), tls => mod.ConnectFTP(tls, "127.0.0.1", "user", "pass", port, "") };
+            foreach (var upload in uploads) upload(false);
+            Assert.Equal(File.ReadAllText(Path.Combine(local, "f.xml")), File.ReadAllText(Path.Combine(remote, "Facturas", "remota(1).xml")));
+            Assert.Equal("pdf", File.ReadAllText(Path.Combine(remote, "Facturas", "remota(2).xml")));
+
+            // Explicit FTPS without a fingerprint does not fall back to plain FTP (this server has no TLS)
+            Assert.ThrowsAny<Exception>(() => uploads[1](true));
+            Assert.False(File.Exists(Path.Combine(remote, "Facturas", "remota(3).xml")));
+
+            // On a read-only server the upload under the suffix fails, and the local copy is removed all the same
+            Dispose();
+            server = TestDatabase.StartFtpServer(remote, port = TestDatabase.FreePort(), Write: false);
+            foreach (var upload in uploads) Assert.ThrowsAny<Exception>(() => upload(false));
+            Assert.Equal(new[] { "f.pdf", "f.xml" }, Directory.GetFiles(local).Select(Path.GetFileName).OrderBy(x => x));
         }
     }
 }

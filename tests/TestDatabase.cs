@@ -59,11 +59,11 @@ namespace CorreosOutLook.Tests
         }
 
         /// <summary>
-        /// Debian's pyftpdlib on 127.0.0.1 serving Root to user/pass; the caller kills it.
+        /// Debian's pyftpdlib on 127.0.0.1 serving Root to user/pass, read-only unless Write; the caller kills it.
         /// </summary>
-        public static Process StartFtpServer(string Root, int Port)
+        public static Process StartFtpServer(string Root, int Port, bool Write = true)
         {
-            Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d \"{1}\" -u user -P pass", Port, Root))
+            Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} {2} -d \"{1}\" -u user -P pass", Port, Root, Write ? "-w" : ""))
                 { UseShellExecute = false, RedirectStandardError = true });
             server.BeginErrorReadLine();
             for (int i = 0; i < 50; i++)

@@ -63,7 +63,7 @@ namespace CorreosOutLook
 		public string ConnectFTP(bool EsFtpExplicit, string FTPPath, string UName, string PWD, int port, string Certifidado)
 		{
 			if (EsFtpExplicit)
-				return FTPS(FTPPath, UName, PWD, port, Certifidado);
+				return FTPS(FTPPath, UName, PWD, port, Certifidado, true);
 			else
 				return FTPS(FTPPath, UName, PWD, port, Certifidado);
 		}
@@ -77,8 +77,9 @@ namespace CorreosOutLook
 		/// <param name="PWD"></param>
 		/// <param name="port"></param>
 		/// <param name="opCertificate"></param>
+		/// <param name="EsFtpExplicit"></param>
 		/// <returns></returns>
-		private string FTPS(string FTPPath, string UName, string PWD, int port, string opCertificate = "")
+		private string FTPS(string FTPPath, string UName, string PWD, int port, string opCertificate = "", bool EsFtpExplicit = false)
 		{
 			// Conectando por medio de WinSCP
 
@@ -92,11 +93,11 @@ namespace CorreosOutLook
 				FtpMode = FtpMode.Passive,
 			};
 
-			// Validando si el FTP está protegido por certificado.
-			if (opCertificate != "")
+			// Validando si el FTP es explícito (TLS).
+			if (EsFtpExplicit)
 			{
-				// TLS is only turned on when a certificate fingerprint is given; with an empty
-				// string the session stays plain FTP in passive mode.
+				// TLS follows the explicit flag; the server certificate is pinned to the
+				// fingerprint when one is given. Otherwise the session stays plain FTP.
 				sessionOptions.FtpSecure = FtpSecure.Explicit;
 				sessionOptions.TlsHostCertificateFingerprint = opCertificate;
 				sessionOptions.TlsClientCertificatePath="";
@@ -178,7 +179,7 @@ namespace CorreosOutLook
 					{
 						// ASIGNANDO NUEVO NOMBRE AL XML.
 						System.IO.FileInfo F = new System.IO.FileInfo(FilePath);
-						string ruta = FilePath.Replace(Name_File, NewNombreXML);
+						string ruta = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(FilePath), NewNombreXML);
 						// CopyTo throws if a local file with the new name already exists.
 						F.CopyTo(ruta);
 
@@ -187,16 +188,21 @@ namespace CorreosOutLook
 						transferOptions.TransferMode = TransferMode.Binary;
 
 						TransferOperationResult transferResult;
-						transferResult = session.PutFiles(FilePath, FolderName + NewNombreXML, false, transferOptions);
+						try
+						{
+							transferResult = session.PutFiles(FilePath, FolderName + NewNombreXML, false, transferOptions);
 
-						// Throw on any error
-						transferResult.Check();
-
-						// ELIMINANDO EL NOMBRE DEL XML, PARA DEJAR EL ORIGINAL.
-						System.IO.FileInfo f = new System.IO.FileInfo(ruta);
-						// The temporary local copy is removed after the upload, so only the
-						// original name stays on disk.
-						f.Delete();
+							// Throw on any error
+							transferResult.Check();
+						}
+						finally
+						{
+							// ELIMINANDO EL NOMBRE DEL XML, PARA DEJAR EL ORIGINAL.
+							System.IO.FileInfo f = new System.IO.FileInfo(ruta);
+							// The temporary local copy is removed after the upload, even a failed
+							// one, so only the original name stays on disk.
+							f.Delete();
+						}
 
 						if (session.FileExists(FolderName + NewNombreXML))
 						{

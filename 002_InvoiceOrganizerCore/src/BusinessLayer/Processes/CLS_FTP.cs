@@ -108,19 +108,26 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     if (!string.IsNullOrWhiteSpace(archivoNombreCorrecto))
                     {
                         System.IO.FileInfo f = new System.IO.FileInfo(FilePath);
-                        // A local copy under the new name is made, and deleted after the upload.
-                        string destino = FilePath.Replace(Name_File, archivoNombreCorrecto);
+                        // A local copy under the new name is made beside the file, and deleted
+                        // after the upload, even a failed one.
+                        string destino = Path.Combine(Path.GetDirectoryName(FilePath), archivoNombreCorrecto);
                         f.CopyTo(destino);
 
                         TransferOptions transferOptions = new TransferOptions();
                         transferOptions.TransferMode = TransferMode.Binary;
-                        // The upload sends the original FilePath but stores it remotely under the
-                        // suffixed name.
-                        TransferOperationResult transferResult = session.PutFiles(FilePath, FolderName + archivoNombreCorrecto, false, transferOptions);
-                        transferResult.Check();
-
-                        System.IO.FileInfo f0 = new System.IO.FileInfo(destino);
-                        f0.Delete();
+                        TransferOperationResult transferResult;
+                        try
+                        {
+                            // The upload sends the original FilePath but stores it remotely under the
+                            // suffixed name.
+                            transferResult = session.PutFiles(FilePath, FolderName + archivoNombreCorrecto, false, transferOptions);
+                            transferResult.Check();
+                        }
+                        finally
+                        {
+                            System.IO.FileInfo f0 = new System.IO.FileInfo(destino);
+                            f0.Delete();
+                        }
 
                         if (session.FileExists(FolderName + archivoNombreCorrecto))
                         {
