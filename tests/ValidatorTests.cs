@@ -21,7 +21,8 @@ namespace CorreosOutLook.Tests
         {
             string system = TestDatabase.Create();
             GLOBAL.gUsuario.Login = "ADMIN";
-            GLOBAL.gUsuario.Password = "secreto";
+            // A password with a space and a quote still reaches the console as one argument
+            GLOBAL.gUsuario.Password = "mi \"secreto\"";
             validaNet = TestDatabase.ValidaNetFolder();
             project1 = "Data Source=" + Path.Combine(validaNet, "p1.db");
             project2 = "Data Source=" + Path.Combine(validaNet, "p2.db");

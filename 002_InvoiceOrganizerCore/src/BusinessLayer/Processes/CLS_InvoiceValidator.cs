@@ -226,9 +226,9 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         string Login = NASA.PROCNASA.GLOBAL.gUsuario.Login;
                         string Pass = NASA.PROCNASA.GLOBAL.gUsuario.Password;
                         // The argument order follows the usage line above. FtpSend is passed as 1
-                        // or 0. The folder path is quoted so that paths containing spaces stay a
-                        // single argument.
-                        string ExeParameters = $"{Login} {Pass} RECEIVECFD2 {ProjectId} {(FtpSend ? 1 : 0)} \"{InvoicesDirectory.FullName}\"".Trim();
+                        // or 0. The user, the password and the folder path are quoted so that
+                        // values containing spaces or quotes stay a single argument.
+                        string ExeParameters = $"{QuoteArgument(Login)} {QuoteArgument(Pass)} RECEIVECFD2 {ProjectId} {(FtpSend ? 1 : 0)} {QuoteArgument(InvoicesDirectory.FullName)}".Trim();
                         string ValidatorAppPath = Path.Combine(ValidaNetDirectory.FullName, "ValidaNET.exe");
                         if (!File.Exists(ValidatorAppPath))
                         {
@@ -261,8 +261,18 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
         }
         
         /// <summary>
+        /// Un argumento entre comillas: las comillas internas, y las diagonales que las preceden o
+        /// que cierran el valor, se escapan como las lee la línea de comandos.
+        /// </summary>
+        private static string QuoteArgument(string Value)
+        {
+            return "\"" + System.Text.RegularExpressions.Regex.Replace(Value ?? string.Empty, @"(\\*)(""|$)",
+                m => m.Groups[1].Value + m.Groups[1].Value + (m.Groups[2].Value == "\"" ? "\\\"" : string.Empty)) + "\"";
+        }
+
+        /// <summary>
         /// Starts the executable with its own folder as the working directory and waits for it.
-        /// Every failure is swallowed, so callers cannot tell whether the tool ran.
+        /// A failure is written to the log file; callers still go on to the database step.
         /// </summary>
         private static void ExecuteTask(string ExeFilePath, string Parameters)
         {
@@ -287,7 +297,10 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                CLS_GeneralFunctions.AppendToLogFile(string.Format("ExecuteTask: {0}", ex.Message), "Error");
+            }
         }
 
     }
