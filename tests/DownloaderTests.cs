@@ -101,5 +101,23 @@ namespace CorreosOutLook.Tests
             Assert.Equal(new[] { "7.eml" }, Eml(Path.Combine(inbox, "Otros", "Procesados")));
             Assert.Equal(new[] { "5.eml" }, Eml(inbox));
         }
+
+        [Fact]
+        public void Download_GuardaAdjuntosDelMismoNombreYArchivosGz()
+        {
+            TestDatabase.Create();
+            String tmp = TestDatabase.NewFolder(), down = Path.Combine(tmp, "down");
+            var gz = new MemoryStream();
+            using (var writer = new SharpCompress.Writers.GZip.GZipWriter(gz))
+                writer.Write("F4.xml", new MemoryStream(Cfdi("U4")), null);
+            Put(Path.Combine(tmp, "store", Acc, "Inbox"), "1", Msg(Prov, "Dos", "Dup.xml", Cfdi("U1"), "Dup.xml", Cfdi("U2"), "F4.xml.gz", gz.ToArray()));
+
+            Environment.SetEnvironmentVariable("OUTLOOK_STORE", Path.Combine(tmp, "store"));
+            CLS_InvoiceAttachmentsDownloader.Download(null, CLS_InvoiceAttachmentsDownloader.PrepareToDownloadAttachments(),
+                new CLS_AttachmentsDownloaderConfig_Info { Emails = new List<String> { Acc }, OnlyUnreadItems = true, DownloadDirectory = down });
+
+            var uuids = Directory.GetFiles(Path.Combine(down, Acc), "*.xml").Select(f => CLS_GeneralFunctions.GetCfdInfo(f).UUID).OrderBy(x => x);
+            Assert.Equal(new[] { "U1", "U2", "U4" }, uuids);
+        }
     }
 }

@@ -449,12 +449,14 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
             try
             {
                 // Looks up the name that RenameFiles worked out for this attachment. If none is
-                // found, the next line throws and the attachment is only logged as an error.
+                // found, the next line throws and the attachment is only logged as an error. The
+                // name is removed from the list after use, so a second attachment with the same
+                // file name gets the next mapping.
                 CLS_FileName_Info currFileName = FilesNames.Find(x => x.FileName.Trim().ToUpper() == AttachedFile.FileName.Trim().ToUpper());
+                FilesNames.Remove(currFileName);
 
-                // The match is on the extension only. ".7Z" and ".GZ" are not in this list, so
-                // attachments with those extensions are skipped.
-                string[] zipTypes = new string[] { ".ZIP", ".7ZIP", ".GZIP", ".RAR", ".TAR" };
+                // The match is on the extension only.
+                string[] zipTypes = new string[] { ".ZIP", ".7Z", ".7ZIP", ".GZ", ".GZIP", ".RAR", ".TAR" };
 
                 var mailItem = AttachedFile.Parent as Microsoft.Office.Interop.Outlook.MailItem;
 
@@ -694,7 +696,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                 String prefix = String.IsNullOrWhiteSpace(SenderEmail) ? String.Empty : $"(({SenderEmail}))_";
                 List<CLS_FileName_Info> allFiles = Files;
 
-                string[] zipTypes = new string[] { ".zip", ".7zip", ".gzip", ".rar", ".tar" };
+                string[] zipTypes = new string[] { ".zip", ".7z", ".7zip", ".gz", ".gzip", ".rar", ".tar" };
 
                 List<CLS_FileName_Info> xmlFiles = allFiles.FindAll(x => Path.GetExtension(x.FileName).Trim().ToLower() == ".xml");
                 List<CLS_FileName_Info> pdfFiles = allFiles.FindAll(x => Path.GetExtension(x.FileName).Trim().ToLower() == ".pdf");
@@ -788,6 +790,13 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                             // just the prefix plus the extension.
                             if (String.IsNullOrWhiteSpace(tmpDir)) tmpDir = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                             tmpDir = prefix + tmpDir + tmpExtension;
+
+                            // As with the XML files, the name must be free on disk and in this
+                            // list, so a file saved earlier is not overwritten.
+                            FileInfo newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(Path.Combine(DestDirectory, tmpDir));
+                            while (allFiles.Exists(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == newFileInfo.Name.Trim().ToUpper()))
+                                newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(CLS_GeneralFunctions.IncrementFileNameCopy(newFileInfo.FullName).FullName);
+                            tmpDir = newFileInfo.Name;
                         }
 
 
