@@ -32,8 +32,9 @@ namespace CorreosOutLook.Tests
         [Fact]
         public void SaveFindFlagAndDeleteFollowTheBookRules()
         {
-            TestDatabase.Create();
-            var bal = new CLS_IOBitacora_BAL();
+            // The book's own connection string serves every call, whatever the host's global one says
+            var bal = new CLS_IOBitacora_BAL { ConnectionString = TestDatabase.Create() };
+            NASA.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = "Data Source=" + System.IO.Path.Combine(TestDatabase.NewFolder(), "otra.db");
             int first = bal.Save(new CLS_IOBitacora_Info { UUID = " ab-1 ", Total = 12.5f, CorreoAsunto = "O'Hara" });
             int second = bal.Save(new CLS_IOBitacora_Info { UUID = "AB-2" });
             Assert.Equal(first + 1, second);
@@ -62,6 +63,11 @@ namespace CorreosOutLook.Tests
             Assert.Equal(0, bal.Delete(second));
             Assert.Null(bal.GetEntityObject(second));
             Assert.Equal(0, bal.UpdateFieldOrganized("AB-2"));
+            // A deleted row is not found by its UUID; a new row for it is
+            Assert.Equal(0, bal.GetIdByUUID("AB-2"));
+            Assert.Null(bal.GetEntityObject("AB-2"));
+            int third = bal.Save(new CLS_IOBitacora_Info { UUID = "AB-2" });
+            Assert.Equal(third, bal.GetIdByUUID("AB-2"));
         }
 
         [Fact]

@@ -85,7 +85,7 @@ namespace InvoiceOrganizerCore.DataLayer
                 {
                     // Id is an int, so it is placed in the SQL text unquoted.
                     String consulta = String.Format("select top 1 * from {0} where {1}={2}; ", HeaderTableName, "NUM_DOC", Id);
-                    var dtResult = SqlHelper.ExecuteDatatable(consulta, NASA.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
+                    var dtResult = SqlHelper.ExecuteDatatable(consulta, ConnectionString);
 
                     if (dtResult != null && dtResult.Rows.Count > 0)
                         return GetEntityObject(dtResult.Rows[0]);
@@ -116,9 +116,10 @@ namespace InvoiceOrganizerCore.DataLayer
                 if (!String.IsNullOrEmpty(HeaderTableName))
                 {
                     // The UUID is matched as a quoted string after its single quotes are doubled.
-                    String consulta = String.Format("select top 1 * from {0} where {1}='{2}'; ", HeaderTableName, campo, EscapeSqlValue(UUID));
+                    // Rows removed by Delete (NUM_DOC<=0) are skipped.
+                    String consulta = String.Format("select top 1 * from {0} where NUM_DOC>0 AND {1}='{2}'; ", HeaderTableName, campo, EscapeSqlValue(UUID));
 
-                    var dtResult = SqlHelper.ExecuteDatatable(consulta, NASA.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
+                    var dtResult = SqlHelper.ExecuteDatatable(consulta, ConnectionString);
 
                     if (dtResult != null && dtResult.Rows.Count > 0)
                         return GetEntityObject(dtResult.Rows[0]);
@@ -468,13 +469,14 @@ namespace InvoiceOrganizerCore.DataLayer
 
                 if (!String.IsNullOrEmpty(HeaderTableName))
                 {
-                    String consulta = String.Format("select top 1 {0} from {1} where {2}='{3}'; ",
+                    // Rows removed by Delete (NUM_DOC<=0) are skipped.
+                    String consulta = String.Format("select top 1 {0} from {1} where NUM_DOC>0 AND {2}='{3}'; ",
                         "NUM_DOC",
                         HeaderTableName,
                         "UUID",
                         EscapeSqlValue(UUID));
 
-                    var result = SqlHelper.ExecuteScalar(consulta, NASA.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
+                    var result = SqlHelper.ExecuteScalar(consulta, ConnectionString);
 
                     try
                     {
@@ -737,9 +739,7 @@ namespace InvoiceOrganizerCore.DataLayer
         {
             try
             {
-                // This instance is created without this class's ConnectionString, so the table
-                // lookup depends on the defaults inside CLS_MAESTRA.
-                var maestra = new CLS_MAESTRA();
+                var maestra = new CLS_MAESTRA { ConnectionString = ConnectionString };
 
                 var HeaderTableName   = maestra.GetHeaderTableName(BookName);
 
