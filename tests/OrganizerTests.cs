@@ -18,7 +18,15 @@ namespace CorreosOutLook.Tests
             var bal = new CLS_IOBitacora_BAL();
             bal.Save(new CLS_IOBitacora_Info { UUID = "U-33" });
             bal.Save(new CLS_IOBitacora_Info { UUID = "U-40" });
+            bal.Save(new CLS_IOBitacora_Info { UUID = "U-BLQ" });
+            bal.Save(new CLS_IOBitacora_Info { UUID = "U-DIR" });
             string input = TestDatabase.NewFolder(), output = TestDatabase.NewFolder();
+            // The XML can't be moved: a folder holds its name, or a file holds its company's folder
+            Directory.CreateDirectory(Path.Combine(output, "BLQ010101AAA", "blq.xml"));
+            File.WriteAllText(Path.Combine(output, "DIR010101AAA"), "");
+            File.WriteAllText(Path.Combine(input, "blq.xml"), TestDatabase.Cfdi("4.0", "AAA010101AAA", "BLQ010101AAA", "U-BLQ"));
+            File.WriteAllText(Path.Combine(input, "blq.pdf"), "pdf");
+            File.WriteAllText(Path.Combine(input, "dir.xml"), TestDatabase.Cfdi("4.0", "AAA010101AAA", "DIR010101AAA", "U-DIR"));
             File.WriteAllText(Path.Combine(input, "f33.xml"), TestDatabase.Cfdi("3.3", "AAA010101AAA", "EMP010101AAA", "U-33"));
             File.WriteAllText(Path.Combine(input, "f33.pdf"), "pdf");
             File.WriteAllText(Path.Combine(input, "f40.xml"), TestDatabase.Cfdi("4.0", "AAA010101AAA", "OTR010101AAA", "U-40"));
@@ -39,10 +47,10 @@ namespace CorreosOutLook.Tests
             };
             CLS_InvoiceOrganizer.Organize(callback,
                 new CLS_OrganizerConfig_Info { InputDirectory = new List<string> { input }, OutputDirectory = output, OrganizeType = CLS_OrganizerConfig_Info.eOrganizeType.Receiver },
-                new List<CLS_CompanyProject_Info> { new CLS_CompanyProject_Info { Rfc = " emp010101aaa " } });
+                new List<CLS_CompanyProject_Info> { new CLS_CompanyProject_Info { Rfc = " emp010101aaa " }, new CLS_CompanyProject_Info { Rfc = "BLQ010101AAA" }, new CLS_CompanyProject_Info { Rfc = "DIR010101AAA" } });
 
             string[] Files(params string[] path) => Directory.GetFiles(Path.Combine(new[] { output }.Concat(path).ToArray())).Select(Path.GetFileName).OrderBy(x => x).ToArray();
-            Assert.Empty(Directory.GetFiles(input));
+            Assert.Equal(new[] { "blq.pdf", "blq.xml", "dir.xml" }, Directory.GetFiles(input).Select(Path.GetFileName).OrderBy(x => x));
             Assert.Equal(new[] { "f33.pdf", "f33.xml" }, Files("EMP010101AAA"));
             Assert.Equal(new[] { "f40.pdf", "f40.xml" }, Files("[UNCONFIGURED]", "OTR010101AAA"));
             Assert.Equal(new[] { "vacio.xml" }, Files("[UNORGANIZED]", "Empty"));
@@ -51,7 +59,7 @@ namespace CorreosOutLook.Tests
             Assert.Equal(new[] { "nota.txt" }, Files("[UNORGANIZED]", "Others"));
             Assert.Equal(new[] { "sola.pdf" }, Files("[UNORGANIZED]", "Pdf"));
             Assert.True(bal.GetEntityObject("U-33").Organizado);
-            Assert.False(bal.GetEntityObject("U-40").Organizado);
+            Assert.False(bal.GetEntityObject("U-40").Organizado || bal.GetEntityObject("U-BLQ").Organizado || bal.GetEntityObject("U-DIR").Organizado);
             Assert.Contains("Organizando CFDI de: AAA010101AAA - EMISOR AAA010101AAA", messages);
             Assert.Contains("    Para: EMP010101AAA - RECEPTOR EMP010101AAA", messages);
             Assert.Equal(100, progress.Last());

@@ -226,9 +226,10 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                             if (!string.IsNullOrWhiteSpace(OutDirFile))
                             {
                                 // The PDF with the same base name follows its XML. Both are moved
-                                // even to the unorganized and unconfigured folders.
-                                CLS_GeneralFunctions.MoveFileToDirectory(InFileInfo.FullName, OutDirFile);
-                                if (InFileInfo.Extension.ToLower() == ".xml")
+                                // even to the unorganized and unconfigured folders. When the XML
+                                // is not moved, its PDF stays and it is not marked organized.
+                                if (!CLS_GeneralFunctions.MoveFileToDirectory(InFileInfo.FullName, OutDirFile)) OrganizaOk = false;
+                                else if (InFileInfo.Extension.ToLower() == ".xml")
                                 {
                                     string PdfDirectory = GetPdfDirectory(InFileInfo.FullName);
                                     if (!string.IsNullOrWhiteSpace(PdfDirectory))
@@ -249,8 +250,14 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                                     }
                                 }
                             }
+                            // Without an output folder (it could not be created) nothing moves.
+                            else OrganizaOk = false;
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            OrganizaOk = false;
+                            CLS_GeneralFunctions.AppendToLogFile(string.Format("No se movió correctamente el archivo <{0}>: {1}", InFileInfo.FullName, ex.Message), "Error");
+                        }
 
                         //Only Xml
                         try
