@@ -91,7 +91,7 @@ namespace CorreosOutLook.Tests
             Directory.CreateDirectory(Path.Combine(remote, "Facturas"));
             File.WriteAllText(Path.Combine(remote, "Facturas", "remota.xml"), "otro");
             // The library's CLS_FTP and the module's, each sending a local file under another remote name
-            var lib = new CLS_FTP { folderName = "/Facturas/", filePath = Path.Combine(local, "f.xml"), name_file = "remota.xml" };
+            var lib = new InvoiceOrganizerCore.BusinessLayer.Processes.CLS_FTP { folderName = "/Facturas/", filePath = Path.Combine(local, "f.xml"), name_file = "remota.xml" };
             var mod = new CorreosOutLook.CLS_FTP { folderName = "/Facturas/", filePath = Path.Combine(local, "f.pdf"), name_file = "remota.xml" };
             Func<bool, string>[] uploads = { tls => lib.ConnectFTP(tls, "127.0.0.1", "user", "pass", port, ""), tls => mod.ConnectFTP(tls, "127.0.0.1", "user", "pass", port, "") };
             foreach (var upload in uploads) upload(false);
