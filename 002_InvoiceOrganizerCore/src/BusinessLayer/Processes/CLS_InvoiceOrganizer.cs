@@ -250,7 +250,8 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                                     }
                                 }
                             }
-                            // Without an output folder (it could not be created) nothing moves.
+                            // Without an output folder (for an XML, one that could not be created)
+                            // nothing moves, so nothing is marked organized.
                             else OrganizaOk = false;
                         }
                         catch (Exception ex)
