@@ -50,7 +50,7 @@ namespace CorreosOutLook.Forms
             LoadConfig();
         }
 
-        private void xIOC110010_Load(object sender, EventArgs e)
+        private void xIOP100010_Load(object sender, EventArgs e)
         {
             try
             {
@@ -106,7 +106,7 @@ namespace CorreosOutLook.Forms
             }
         }
 
-        private void xIOC110010_ClientSizeChanged(object sender, EventArgs e)
+        private void xIOP100010_ClientSizeChanged(object sender, EventArgs e)
         {
             // Balloons are positioned relative to the form, so they are hidden when the form is
             // resized or moved.
@@ -729,8 +729,8 @@ namespace CorreosOutLook.Forms
             this.Name = "xIOP100010";
             this.Text = "Outlook";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.xIOP100010_FormClosing);
-            this.Load += new System.EventHandler(this.xIOC110010_Load);
-            this.ClientSizeChanged += new System.EventHandler(this.xIOC110010_ClientSizeChanged);
+            this.Load += new System.EventHandler(this.xIOP100010_Load);
+            this.ClientSizeChanged += new System.EventHandler(this.xIOP100010_ClientSizeChanged);
             this.Move += new System.EventHandler(this.xIOP100010_Move);
             ((System.ComponentModel.ISupportInitialize)(this.RibbonControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ClientPanel)).EndInit();

@@ -63,12 +63,12 @@ namespace InvoiceOrganizerCore.BusinessLayer
             Book.Description = "Bitácora de CorreosOutlook";
             Book.Status = eBook.CLS_BookInfo.eStatus.Active;
 
-            CLS_Template CLS_Template = new CLS_Template();
-            CLS_Template.Description = BookName;
-            CLS_Template.Version = TemplateVersion;
-            CLS_Template.Fields = GetFieldCollectionStructure();
+            CLS_Template Template = new CLS_Template();
+            Template.Description = BookName;
+            Template.Version = TemplateVersion;
+            Template.Fields = GetFieldCollectionStructure();
 
-            return new CLS_BookStructure(AssemblyName, Book, BookStructure, CLS_Template);
+            return new CLS_BookStructure(AssemblyName, Book, BookStructure, Template);
         }
 
         /// <summary>

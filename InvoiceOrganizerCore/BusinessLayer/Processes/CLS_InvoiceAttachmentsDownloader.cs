@@ -709,9 +709,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     if (String.IsNullOrWhiteSpace(newName)) newName = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                     newName = prefix + newName + ".xml";
 
-                    // Despite the name, this holds the PDF name that pairs with the chosen XML
-                    // name.
-                    String newNameWithoutExtension = Path.GetFileNameWithoutExtension(newName) + ".pdf";
+                    String newPdfName = Path.GetFileNameWithoutExtension(newName) + ".pdf";
 
                     // Verifica que el nombre a utilizar no exista en la lista ya sea localmente o en disco
                     Boolean exit = false;
@@ -732,7 +730,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         exit = (!XmlFileInfo.Exists && !PdfFileInfo.Exists && foundFiles.Count <= 0 && foundPdfFiles.Count <= 0);
                         if (!exit) XmlFileInfo = CLS_GeneralFunctions.IncrementFileNameCopy(XmlFileInfo.FullName);
                         newName = XmlFileInfo.Name;
-                        newNameWithoutExtension = Path.GetFileNameWithoutExtension(newName) + ".pdf";
+                        newPdfName = Path.GetFileNameWithoutExtension(newName) + ".pdf";
                     }
 
                     iFileName.NewFileName = newName;
@@ -741,14 +739,14 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     // has no key or the same key. The key is the entry's folder inside an archive.
                     var pdfFileName = pdfFiles.Find(x => Path.GetFileNameWithoutExtension(x.FileName).Trim().ToUpper() == Path.GetFileNameWithoutExtension(iFileName.FileName).Trim().ToUpper() &&
                                                        (String.IsNullOrWhiteSpace(x.FileKey) || x.FileKey.Trim().ToUpper() == iFileName.FileKey.Trim().ToUpper()));
-                    if (pdfFileName != null) pdfFileName.NewFileName = newNameWithoutExtension;
+                    if (pdfFileName != null) pdfFileName.NewFileName = newPdfName;
 
                     // Si solo hay un XML y un PDF por colocar, entonces les asigna el mismo nombre ya que estad probablemente
                     // vienen juntos y sin keys que los identifique como iguales del origen
                     if (xmlFiles != null && xmlFiles.Count == 1 &&
                         pdfFiles != null && pdfFiles.Count == 1)
                     {
-                        pdfFiles[0].NewFileName = newNameWithoutExtension;
+                        pdfFiles[0].NewFileName = newPdfName;
                     }
                 }
 
@@ -760,15 +758,15 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     // and PDFs with no XML match.
                     if (String.IsNullOrWhiteSpace(iFileName.NewFileName))
                     {
-                        String tmpDir = iFileName.FileName;
-                        String tmpExtension = Path.GetExtension(tmpDir).Trim().ToLower();
+                        String tmpName = iFileName.FileName;
+                        String tmpExtension = Path.GetExtension(tmpName).Trim().ToLower();
 
                         if(tmpExtension == ".msg")
                         {
                             // MSG files get a bare millisecond timestamp. The 1 ms sleep makes the
                             // next timestamp differ, so two MSG or archive attachments in one mail
                             // do not collide.
-                            tmpDir = $"{DateTime.Now.ToString("yyyyMMddHHmmssfff")}{tmpExtension}";
+                            tmpName = $"{DateTime.Now.ToString("yyyyMMddHHmmssfff")}{tmpExtension}";
                             Thread.Sleep(1);
                         }
                         else if(zipTypes.Contains(tmpExtension))
@@ -776,31 +774,31 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                             // Archives keep the sender prefix, because UncompressFile reads the
                             // address back from "((...))_" and uses it to name the extracted
                             // files.
-                            tmpDir = $"{prefix}{DateTime.Now.ToString("yyyyMMddHHmmssfff")}{tmpExtension}";
+                            tmpName = $"{prefix}{DateTime.Now.ToString("yyyyMMddHHmmssfff")}{tmpExtension}";
                             Thread.Sleep(1);
                         }
                         else
                         {
-                            tmpDir = Path.GetFileNameWithoutExtension(iFileName.FileName);
+                            tmpName = Path.GetFileNameWithoutExtension(iFileName.FileName);
 
-                            tmpDir = RemoveExtraMailFileName(tmpDir);
-                            tmpDir = CLS_GeneralFunctions.EliminaCaracteres(tmpDir);
+                            tmpName = RemoveExtraMailFileName(tmpName);
+                            tmpName = CLS_GeneralFunctions.EliminaCaracteres(tmpName);
 
                             // If cleaning leaves nothing, a timestamp is used so the name is never
                             // just the prefix plus the extension.
-                            if (String.IsNullOrWhiteSpace(tmpDir)) tmpDir = DateTime.Now.ToString("yyyyMMddHHmmssfff");
-                            tmpDir = prefix + tmpDir + tmpExtension;
+                            if (String.IsNullOrWhiteSpace(tmpName)) tmpName = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+                            tmpName = prefix + tmpName + tmpExtension;
 
                             // As with the XML files, the name must be free on disk and in this
                             // list, so a file saved earlier is not overwritten.
-                            FileInfo newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(Path.Combine(DestDirectory, tmpDir));
+                            FileInfo newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(Path.Combine(DestDirectory, tmpName));
                             while (allFiles.Exists(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == newFileInfo.Name.Trim().ToUpper()))
                                 newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(CLS_GeneralFunctions.IncrementFileNameCopy(newFileInfo.FullName).FullName);
-                            tmpDir = newFileInfo.Name;
+                            tmpName = newFileInfo.Name;
                         }
 
 
-                        iFileName.NewFileName = tmpDir;
+                        iFileName.NewFileName = tmpName;
                     }
                 }
 
@@ -852,40 +850,40 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
         {
             List<String> FlowToReturn = new List<String>();
 
-            IArchive rarFile = null;
+            IArchive archive = null;
             try
             {
                 // Readers are tried in a fixed order and the first match wins. Zip is checked
                 // first, so a file that passes more than one check opens as zip.
-                if (rarFile == null && SharpCompress.Archives.Zip.ZipArchive.IsZipFile(FullFileName, null)) rarFile = SharpCompress.Archives.Zip.ZipArchive.Open(FullFileName);
-                if (rarFile == null && SharpCompress.Archives.Rar.RarArchive.IsRarFile(FullFileName)) rarFile = SharpCompress.Archives.Rar.RarArchive.Open(FullFileName);
-                if (rarFile == null && SharpCompress.Archives.SevenZip.SevenZipArchive.IsSevenZipFile(FullFileName)) rarFile = SharpCompress.Archives.SevenZip.SevenZipArchive.Open(FullFileName);
-                if (rarFile == null && SharpCompress.Archives.GZip.GZipArchive.IsGZipFile(FullFileName)) rarFile = SharpCompress.Archives.GZip.GZipArchive.Open(FullFileName);
-                if (rarFile == null && SharpCompress.Archives.Tar.TarArchive.IsTarFile(FullFileName)) rarFile = SharpCompress.Archives.Tar.TarArchive.Open(FullFileName);
+                if (archive == null && SharpCompress.Archives.Zip.ZipArchive.IsZipFile(FullFileName, null)) archive = SharpCompress.Archives.Zip.ZipArchive.Open(FullFileName);
+                if (archive == null && SharpCompress.Archives.Rar.RarArchive.IsRarFile(FullFileName)) archive = SharpCompress.Archives.Rar.RarArchive.Open(FullFileName);
+                if (archive == null && SharpCompress.Archives.SevenZip.SevenZipArchive.IsSevenZipFile(FullFileName)) archive = SharpCompress.Archives.SevenZip.SevenZipArchive.Open(FullFileName);
+                if (archive == null && SharpCompress.Archives.GZip.GZipArchive.IsGZipFile(FullFileName)) archive = SharpCompress.Archives.GZip.GZipArchive.Open(FullFileName);
+                if (archive == null && SharpCompress.Archives.Tar.TarArchive.IsTarFile(FullFileName)) archive = SharpCompress.Archives.Tar.TarArchive.Open(FullFileName);
 
-                if (rarFile != null)
+                if (archive != null)
                 {
-                    FileInfo rarFileInfo = new FileInfo(FullFileName);
+                    FileInfo archiveFileInfo = new FileInfo(FullFileName);
 
                     // Determina si los archivos extraídos pertenecen a un correo electrónico => @"^(\([a-zA-Z0-9_.+-]+@[a-zA-Z0-9-]+\.[a-zA-Z0-9_.+-]+\))_"
-                    int firstParenthesis = rarFileInfo.Name.IndexOf("((");
-                    int lastparentheis = rarFileInfo.Name.IndexOf("))_");
+                    int firstParenthesis = archiveFileInfo.Name.IndexOf("((");
+                    int lastparentheis = archiveFileInfo.Name.IndexOf("))_");
 
                     String suggestedAccount = null;
                     if (firstParenthesis >= 0 && lastparentheis > 0 && firstParenthesis < lastparentheis)
                     {
                         firstParenthesis += 2;
-                        suggestedAccount = rarFileInfo.Name.Substring(firstParenthesis, lastparentheis - firstParenthesis);
+                        suggestedAccount = archiveFileInfo.Name.Substring(firstParenthesis, lastparentheis - firstParenthesis);
                         if (!suggestedAccount.Contains("@")) suggestedAccount = null;
                     }
 
                     // A solid archive can only be read in order, entry by entry. So names are
                     // gathered in one pass, then the archive is reopened for a second pass that
                     // extracts.
-                    if (rarFile.IsSolid)
+                    if (archive.IsSolid)
                     {
                         List<CLS_FileName_Info> filesList = new List<CLS_FileName_Info>();
-                        using (var reader = rarFile.ExtractAllEntries())
+                        using (var reader = archive.ExtractAllEntries())
                         {
                             while (reader.MoveToNextEntry())
                             {
@@ -903,17 +901,17 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
 
 
                         // Limpia todos los cursores creados para dejar abierto el archivo extraído
-                        rarFile.Dispose();
-                        rarFile = null;
-                        if (rarFile == null && SharpCompress.Archives.Zip.ZipArchive.IsZipFile(FullFileName, null)) rarFile = SharpCompress.Archives.Zip.ZipArchive.Open(FullFileName);
-                        if (rarFile == null && SharpCompress.Archives.Rar.RarArchive.IsRarFile(FullFileName)) rarFile = SharpCompress.Archives.Rar.RarArchive.Open(FullFileName);
-                        if (rarFile == null && SharpCompress.Archives.SevenZip.SevenZipArchive.IsSevenZipFile(FullFileName)) rarFile = SharpCompress.Archives.SevenZip.SevenZipArchive.Open(FullFileName);
-                        if (rarFile == null && SharpCompress.Archives.GZip.GZipArchive.IsGZipFile(FullFileName)) rarFile = SharpCompress.Archives.GZip.GZipArchive.Open(FullFileName);
-                        if (rarFile == null && SharpCompress.Archives.Tar.TarArchive.IsTarFile(FullFileName)) rarFile = SharpCompress.Archives.Tar.TarArchive.Open(FullFileName);
+                        archive.Dispose();
+                        archive = null;
+                        if (archive == null && SharpCompress.Archives.Zip.ZipArchive.IsZipFile(FullFileName, null)) archive = SharpCompress.Archives.Zip.ZipArchive.Open(FullFileName);
+                        if (archive == null && SharpCompress.Archives.Rar.RarArchive.IsRarFile(FullFileName)) archive = SharpCompress.Archives.Rar.RarArchive.Open(FullFileName);
+                        if (archive == null && SharpCompress.Archives.SevenZip.SevenZipArchive.IsSevenZipFile(FullFileName)) archive = SharpCompress.Archives.SevenZip.SevenZipArchive.Open(FullFileName);
+                        if (archive == null && SharpCompress.Archives.GZip.GZipArchive.IsGZipFile(FullFileName)) archive = SharpCompress.Archives.GZip.GZipArchive.Open(FullFileName);
+                        if (archive == null && SharpCompress.Archives.Tar.TarArchive.IsTarFile(FullFileName)) archive = SharpCompress.Archives.Tar.TarArchive.Open(FullFileName);
 
 
                         // Si es archivo es Solido, descomprime archivo por archivo
-                        using (var reader = rarFile.ExtractAllEntries())
+                        using (var reader = archive.ExtractAllEntries())
                         {
                             while (reader.MoveToNextEntry())
                             {
@@ -931,7 +929,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
 
                                         using (Stream inStream = reader.OpenEntryStream())
                                         {
-                                            String fileExtracted = SaveExtractedFile(fileInfo.Name, filesList, OutputDirectory, suggestedAccount, fizeSize, inStream, rarFileInfo.CreationTime);
+                                            String fileExtracted = SaveExtractedFile(fileInfo.Name, filesList, OutputDirectory, suggestedAccount, fizeSize, inStream, archiveFileInfo.CreationTime);
                                             FlowToReturn.Add(fileExtracted);
 
                                             inStream.Close();
@@ -947,14 +945,14 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     {
                         List<CLS_FileName_Info> filesList = new List<CLS_FileName_Info>();
 
-                        foreach (IArchiveEntry entry in rarFile.Entries)
+                        foreach (IArchiveEntry entry in archive.Entries)
                         {
                             if (!entry.IsDirectory) filesList.Add(new CLS_FileName_Info(Path.GetDirectoryName(entry.Key), Path.GetFileName(entry.Key)));
                         }
 
                         filesList = RenameFiles(filesList, OutputDirectory, suggestedAccount);        //- Lista con el nombre de los archivos + el equivalencia con sus nuevos nombres
 
-                        foreach (IArchiveEntry entry in rarFile.Entries)
+                        foreach (IArchiveEntry entry in archive.Entries)
                         {
                             if (!entry.IsDirectory)
                             {
@@ -966,7 +964,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
 
                                     using (Stream inStream = entry.OpenEntryStream())
                                     {
-                                        String fileExtracted = SaveExtractedFile(fileInfo.Name, filesList, OutputDirectory, suggestedAccount, fizeSize, inStream, rarFileInfo.CreationTime);
+                                        String fileExtracted = SaveExtractedFile(fileInfo.Name, filesList, OutputDirectory, suggestedAccount, fizeSize, inStream, archiveFileInfo.CreationTime);
                                         FlowToReturn.Add(fileExtracted);
 
                                         inStream.Close();
@@ -978,8 +976,8 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         }
                     }
 
-                    rarFile.Dispose();
-                    rarFile = null;
+                    archive.Dispose();
+                    archive = null;
 
 
                     // Si no pudo eliminar el archivo original, no hay problema; solo se va a volver a procesar en la siguiente ejecución
@@ -988,13 +986,13 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
             }
             catch (Exception error)
             {
-                if (rarFile != null)
+                if (archive != null)
                 {
                     CLS_GeneralFunctions.AppendToLogFile($"No se pudo extraer correctamente el archivo <{FullFileName}>: {error.Message}", "Error");
 
                     // Cierra el manejador de resultados
-                    rarFile.Dispose();
-                    rarFile = null;
+                    archive.Dispose();
+                    archive = null;
                 }
 
                 // The move runs for any failure, including one after the archive opened, so one
@@ -1004,10 +1002,10 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
             finally
             {
                 // Libera todos los manejadores abiertos
-                if (rarFile != null)
+                if (archive != null)
                 {
-                    rarFile.Dispose();
-                    rarFile = null;
+                    archive.Dispose();
+                    archive = null;
                 }
             }
 
@@ -1079,7 +1077,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                 if (processedFolderCreated)
                 {
                     int maxSteps = 5;
-                    Boolean unreadItems;
+                    Boolean readItemsLeft;
                     do
                     {
                         try
@@ -1092,8 +1090,8 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         finally { maxSteps--; }
                         // The loop goes again only while read items remain and passes are left.
                         // Items that fail to move every time stop it after 5 passes.
-                        unreadItems = (inboxFolder.Items.Restrict("[Unread]=false").Count > 0 && maxSteps > 0);
-                    } while (unreadItems);
+                        readItemsLeft = (inboxFolder.Items.Restrict("[Unread]=false").Count > 0 && maxSteps > 0);
+                    } while (readItemsLeft);
                 }
 
 
@@ -1109,7 +1107,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
 
                     // Carpeta procesadas dentro de la carpeta del correo
                     int maxSteps = 5;
-                    Boolean unreadItems;
+                    Boolean readItemsLeft;
                     do
                     {
                         try
@@ -1120,8 +1118,8 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                             }
                         }
                         finally { maxSteps--; }
-                        unreadItems = (iSubFolder.Items.Restrict("[Unread]=false").Count > 0 && maxSteps > 0);
-                    } while (unreadItems);
+                        readItemsLeft = (iSubFolder.Items.Restrict("[Unread]=false").Count > 0 && maxSteps > 0);
+                    } while (readItemsLeft);
                 }
             }
             catch (Exception error)

@@ -149,7 +149,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                                     {
                                         CLS_GeneralFunctions.AddMsg(Callback, 0, string.Format("Sin Organizar: {0}", InFileInfo.Name));
 
-                                        string lpdfPath = GetPdfDirectory(InFileInfo.FullName);
+                                        string lpdfPath = GetPdfPath(InFileInfo.FullName);
                                         if (!string.IsNullOrWhiteSpace(lpdfPath)) CLS_GeneralFunctions.AddMsg(Callback, 1, Path.GetFileName(lpdfPath));
 
                                         OutDirFile = GetUnorganizedDirectory(OutputPath, InFileInfo);
@@ -160,7 +160,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                                         CLS_GeneralFunctions.AddMsg(Callback, 1, string.Format("Para: {0} - {1}", objCfd.RfcReceptor, objCfd.RazonSocialReceptor));
                                         CLS_GeneralFunctions.AddMsg(Callback, 2, InFileInfo.Name);
 
-                                        string lpdfPath = GetPdfDirectory(InFileInfo.FullName);
+                                        string lpdfPath = GetPdfPath(InFileInfo.FullName);
                                         if (!string.IsNullOrWhiteSpace(lpdfPath)) CLS_GeneralFunctions.AddMsg(Callback, 2, Path.GetFileName(lpdfPath));
 
                                         //Check Company Configured
@@ -194,7 +194,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                                 break;
                             case ".pdf":
                                 {
-                                    string lxmlPath = GetXmlDirectory(InFileInfo.FullName);
+                                    string lxmlPath = GetXmlPath(InFileInfo.FullName);
                                     if (string.IsNullOrWhiteSpace(lxmlPath))
                                     {
                                         CLS_GeneralFunctions.AddMsg(Callback, 0, string.Format("Sin Organizar: {0}", InFileInfo.Name));
@@ -231,14 +231,14 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                                 if (!CLS_GeneralFunctions.MoveFileToDirectory(InFileInfo.FullName, OutDirFile)) OrganizaOk = false;
                                 else if (InFileInfo.Extension.ToLower() == ".xml")
                                 {
-                                    string PdfDirectory = GetPdfDirectory(InFileInfo.FullName);
-                                    if (!string.IsNullOrWhiteSpace(PdfDirectory))
+                                    string PdfPath = GetPdfPath(InFileInfo.FullName);
+                                    if (!string.IsNullOrWhiteSpace(PdfPath))
                                     {
                                         //Move Pdf
-                                        if (CLS_GeneralFunctions.MoveFileToDirectory(PdfDirectory, OutDirFile))
+                                        if (CLS_GeneralFunctions.MoveFileToDirectory(PdfPath, OutDirFile))
                                         {
                                             //Cuenta el pdf de la lista como procesado
-                                            if (!string.IsNullOrWhiteSpace(lstFilesOrganize.Find(x => x.Trim().ToUpper() == PdfDirectory.Trim().ToUpper())))
+                                            if (!string.IsNullOrWhiteSpace(lstFilesOrganize.Find(x => x.Trim().ToUpper() == PdfPath.Trim().ToUpper())))
                                             {
                                                 // Counts the companion PDF as done so progress stays
                                                 // near the file count. Because the skipped PDF entry
@@ -482,13 +482,13 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
             return Out;
         }
 
-        private static string GetPdfDirectory(string XmlFilePath)
+        private static string GetPdfPath(string XmlFilePath)
         {
             string lPdfPath = Path.Combine(Path.GetDirectoryName(XmlFilePath), Path.GetFileNameWithoutExtension(Path.GetFileName(XmlFilePath))) + ".pdf";
             return File.Exists(lPdfPath) ? lPdfPath : null;
         }
 
-        private static string GetXmlDirectory(string PdfFilePath)
+        private static string GetXmlPath(string PdfFilePath)
         {
             string lXmlPath = Path.Combine(Path.GetDirectoryName(PdfFilePath), Path.GetFileNameWithoutExtension(Path.GetFileName(PdfFilePath))) + ".xml";
             return File.Exists(lXmlPath) ? lXmlPath : null;
