@@ -58,9 +58,7 @@ namespace CorreosOutLook.Forms
                 FormNameBarStaticItem.Caption = Name;
                 Callback = new CLS_BackgroundCallBack();
                 Callback.GralCallBack += Callback_GralCallBack;
-                splash = new CTRL_LoadingSplash(this, CTRL_LoadingSplash.eLoadingType.DotsLineBackgroundColorAlpha, HorzAlignment.Center)
-                {
-                };
+                splash = new CTRL_LoadingSplash(this, CTRL_LoadingSplash.eLoadingType.DotsLineBackgroundColorAlpha, HorzAlignment.Center);
                 ProcessTimer = new System.Windows.Forms.Timer();
                 ProcessTimer.Interval = 1;
                 ProcessTimer.Tick += ProcessTimer_Tick;
@@ -378,7 +376,7 @@ namespace CorreosOutLook.Forms
             ProcessTimer.Stop();
             StartbarButtonItem.LargeImageIndex = 0;
             StartbarButtonItem.Caption = "Iniciar";
-            InfosimpleLabelItem.Text = string.Format("Proceso detenido");
+            InfosimpleLabelItem.Text = "Proceso detenido";
             IOprogressBarControl.EditValue = 0;
             Processing = false;
             Busy = false;

@@ -47,7 +47,7 @@ namespace InvoiceOrganizerCore.BusinessLayer
         public CLS_IOBitacora_BAL()
         {
             IoBitacoraDAL = new CLS_IOBitacora_DAL();
-            BookName = "IOBitacora";
+            BookName = CLS_IOBitacora_DAL.BookName;
         }
 
         /// <summary>

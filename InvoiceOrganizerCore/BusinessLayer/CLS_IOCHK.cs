@@ -48,9 +48,7 @@ namespace InvoiceOrganizerCore.BusinessLayer
 
         public override int ExecuteAssemblyBookStructure()
         {
-            int result = base.ExecuteAssemblyBookStructure();
-
-            return result;
+            return base.ExecuteAssemblyBookStructure();
         }
     }
 }

@@ -242,7 +242,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
             {
                 try
                 {
-                    Microsoft.Office.Interop.Outlook.Accounts Accounts = OutlookObj.outlookNS.Accounts;
+                    _ = OutlookObj.outlookNS.Accounts;
                 }
                 catch
                 {
@@ -694,12 +694,11 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                 // With no sender address there is no prefix, and names keep only their cleaned
                 // base.
                 String prefix = String.IsNullOrWhiteSpace(SenderEmail) ? String.Empty : $"(({SenderEmail}))_";
-                List<CLS_FileName_Info> allFiles = Files;
 
                 string[] zipTypes = new string[] { ".zip", ".7z", ".7zip", ".gz", ".gzip", ".rar", ".tar" };
 
-                List<CLS_FileName_Info> xmlFiles = allFiles.FindAll(x => Path.GetExtension(x.FileName).Trim().ToLower() == ".xml");
-                List<CLS_FileName_Info> pdfFiles = allFiles.FindAll(x => Path.GetExtension(x.FileName).Trim().ToLower() == ".pdf");
+                List<CLS_FileName_Info> xmlFiles = Files.FindAll(x => Path.GetExtension(x.FileName).Trim().ToLower() == ".xml");
+                List<CLS_FileName_Info> pdfFiles = Files.FindAll(x => Path.GetExtension(x.FileName).Trim().ToLower() == ".pdf");
 
                 foreach (var iFileName in xmlFiles)
                 {
@@ -721,8 +720,8 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         var XmlFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(Path.Combine(DestDirectory, newName));
                         var PdfFileInfo = new FileInfo(Path.Combine(XmlFileInfo.DirectoryName, Path.GetFileNameWithoutExtension(XmlFileInfo.Name) + ".pdf"));
 
-                        var foundFiles = allFiles.FindAll(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == XmlFileInfo.Name.Trim().ToUpper());
-                        var foundPdfFiles = allFiles.FindAll(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == PdfFileInfo.Name.Trim().ToUpper());
+                        var foundFiles = Files.FindAll(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == XmlFileInfo.Name.Trim().ToUpper());
+                        var foundPdfFiles = Files.FindAll(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == PdfFileInfo.Name.Trim().ToUpper());
 
                         // Both the PDF and the XML must be free. Otherwise a saved PDF could
                         // attach to the wrong XML in the log, which looks the PDF up by the XML's
@@ -752,7 +751,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
 
                 // Revisa los archivos que no son xml/pdf (Msg, comprimidos, etc.)
                 // Estas extensiones de archivos no requieren renombrar ya que cada archivo es único para cada correo
-                foreach (var iFileName in allFiles)
+                foreach (var iFileName in Files)
                 {
                     // Only entries still without a name reach here. These are non-XML/PDF files
                     // and PDFs with no XML match.
@@ -792,7 +791,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                             // As with the XML files, the name must be free on disk and in this
                             // list, so a file saved earlier is not overwritten.
                             FileInfo newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(Path.Combine(DestDirectory, tmpName));
-                            while (allFiles.Exists(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == newFileInfo.Name.Trim().ToUpper()))
+                            while (Files.Exists(x => !String.IsNullOrWhiteSpace(x.NewFileName) && x.NewFileName.Trim().ToUpper() == newFileInfo.Name.Trim().ToUpper()))
                                 newFileInfo = CLS_GeneralFunctions.GetNewFileNameCopy(CLS_GeneralFunctions.IncrementFileNameCopy(newFileInfo.FullName).FullName);
                             tmpName = newFileInfo.Name;
                         }
@@ -802,7 +801,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     }
                 }
 
-                return allFiles;
+                return Files;
             }
             catch(Exception error)
             {
@@ -1103,7 +1102,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
 
                     // The result is ignored. If the folder is missing, each move fails and is
                     // logged.
-                    Boolean processedSubFolderCreated = CreateProcessedFolder(iSubFolder, NewFolderName);
+                    CreateProcessedFolder(iSubFolder, NewFolderName);
 
                     // Carpeta procesadas dentro de la carpeta del correo
                     int maxSteps = 5;
@@ -1180,11 +1179,11 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
             {
                 try
                 {
-                    Microsoft.Office.Interop.Outlook.MAPIFolder ProcessedFolder = OutlookFolder.Folders[NewFolderName.Trim()];
+                    _ = OutlookFolder.Folders[NewFolderName.Trim()];
                 }
                 catch
                 {
-                    Microsoft.Office.Interop.Outlook.Folder NewProcessedFolder = ((Microsoft.Office.Interop.Outlook._Folders)OutlookFolder.Folders).Add(NewFolderName.Trim(), Type.Missing) as Microsoft.Office.Interop.Outlook.Folder;
+                    OutlookFolder.Folders.Add(NewFolderName.Trim(), Type.Missing);
                 }
 
                 FlowToReturn = true;

@@ -391,9 +391,9 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                 switch (FtpResult.Trim().ToUpper())
                 {
                     case "<FILEEXISTS>":
-                        return string.Format("El archivo ya se existe en el directorio FTP");
+                        return "El archivo ya se existe en el directorio FTP";
                     case "<NOTSENT>":
-                        return string.Format("El archivo no se ha enviado");
+                        return "El archivo no se ha enviado";
                     default:
                         //Delete
                         if (RemoveFile)
@@ -404,7 +404,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                         break;
                 }
 
-                return string.Format("El archivo se envió correctamente");
+                return "El archivo se envió correctamente";
             }
             else return null;
         }

@@ -103,7 +103,7 @@ namespace InvoiceOrganizerCore.BusinessLayer.Processes
                     // because its folders can only be sent to that project.
                     if (Config.ValidatorConfig.DefaultProjectId > 0)
                     {
-                        DirectoryInfo dir_NoConfigured = new DirectoryInfo(Path.Combine(Config.ValidatorConfig.InputDirectory, "[UNCONFIGURED]"));
+                        DirectoryInfo dir_NoConfigured = new DirectoryInfo(Path.Combine(Config.ValidatorConfig.InputDirectory, CLS_InvoiceOrganizer.UnconfiguredFolderName));
                         if (dir_NoConfigured.Exists)
                         {
                             NoConfigured = dir_NoConfigured.GetDirectories();
